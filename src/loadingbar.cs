@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+
+namespace OU_SCCM
+{
+    public partial class loadingbar : Form
+    {
+        public loadingbar()
+        {
+            InitializeComponent();
+        }
+    }
+}
