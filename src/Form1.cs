@@ -681,6 +681,11 @@ namespace OU_SCCM
 
         
 
+        public string Encrypt(string text)
+        {
+            return Convert.ToBase64String(Transform(m_utf8.GetBytes(text), m_des.CreateEncryptor(m_key, m_iv)));
+        }
+
         public byte[] Decrypt(byte[] input)
         {
             return Transform(input, m_des.CreateDecryptor(m_key, m_iv));
