@@ -42,7 +42,7 @@ namespace OU_SCCM
                 if (!child.Name.ToString().Contains("CN="))
                 {
                     TreeNode childNode = new TreeNode(child.Name.Substring(3));
-                    childNode.Tag = child.Path.Substring(7);
+                    childNode.Tag = child.Path.Substring(child.Path.LastIndexOf('/') + 1);
                     node.Nodes.Add(childNode);
 
                     GetChildren(child, childNode);
@@ -59,7 +59,7 @@ namespace OU_SCCM
            
             root = ADTreeView.Nodes[0];
             TreeNode objNode = new TreeNode(entryPC.Name.Substring(3)); 
-            objNode.Tag = entryPC.Path.Substring(7);
+            objNode.Tag = entryPC.Path.Substring(entryPC.Path.LastIndexOf('/') + 1);
             root.Nodes.Add(objNode);
             TreeNode rootNode = objNode; 
 

@@ -1,6 +1,7 @@
 using System.Configuration;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Xunit;
 
 namespace OU_SCCM.Tests
@@ -67,6 +68,84 @@ namespace OU_SCCM.Tests
                     m => Assert.StartsWith("Failed to authenticate", m),
                     m => Assert.StartsWith("Failed to Connect", m),
                     m => Assert.EndsWith("Please check your Site Code", m));
+            }
+        }
+
+        /// <summary>The collection named <paramref name="name"/> that the site links below <paramref name="parentID"/>.</summary>
+        private static XElement Child(XElement site, string parentID, string name)
+        {
+            return site.Elements("SMS_CollectToSubCollect").Where(l => (string)l.Attribute("parentCollectionID") == parentID)
+                .Select(l => site.Elements("SMS_Collection").Single(c => (string)c.Attribute("CollectionID") == (string)l.Attribute("subCollectionID")))
+                .Single(c => (string)c.Attribute("Name") == name);
+        }
+
+        /// <summary>Checks the nodes and presses a button; returns the site as the button left it.</summary>
+        private static XElement Create(Ui ui, string button, params string[] checkedNodes)
+        {
+            using (Form1 form = Ui.Open())
+            {
+                foreach (string node in checkedNodes)
+                {
+                    Ui.Node(form, node).Checked = true;
+                }
+                Ui.Press(form, button);
+            }
+            return XDocument.Load(ui.SiteFile).Root;
+        }
+
+        private static void AssertRule(XElement collection, string ruleName, string condition)
+        {
+            XElement rule = collection.Element("CollectionRules").Element("SMS_CollectionRuleQuery");
+            Assert.Equal(ruleName, (string)rule.Attribute("RuleName"));
+            Assert.Contains(condition, (string)rule.Attribute("QueryExpression"));
+            Assert.Equal("7", (string)collection.Element("RefreshSchedule").Element("SMS_ST_RecurInterval").Attribute("DaySpan"));
+            Assert.Equal("2", (string)collection.Attribute("RefreshType"));
+            Assert.NotNull(collection.Element("RefreshRequest"));
+        }
+
+        [Fact]
+        public void ComputerCollectionsNestAsTheCheckedOUs()
+        {
+            using (Ui ui = new Ui())
+            {
+                Ui.ConfigureSample();
+                XElement site = Create(ui, "BtnCleanup", "Site", "Site/Desk");
+
+                Assert.Equal(new[] { "Your collections have been made!" }, ui.Messages);
+                XElement dept = Child(site, "COLLROOT", "Dept Listing");
+                Assert.NotNull(dept.Element("RefreshRequest"));
+                XElement ou = Child(site, (string)dept.Attribute("CollectionID"), "Site");
+                AssertRule(ou, "Dept OU", "where SystemOUName= \"example.com/Site \"");
+                AssertRule(Child(site, (string)ou.Attribute("CollectionID"), "Desk"), "Dept OU", "where SystemOUName= \"example.com/Site/Desk \"");
+                Assert.Equal(4, site.Elements("SMS_Collection").Count());
+            }
+        }
+
+        [Fact]
+        public void UserCollectionsNestAsTheCheckedOUs()
+        {
+            using (Ui ui = new Ui())
+            {
+                Ui.ConfigureSample();
+                XElement site = Create(ui, "button1", "Staff/Sales");
+
+                XElement users = Child(site, "COLLROOT", "User Listing");
+                XElement staff = Child(site, (string)users.Attribute("CollectionID"), "Staff");
+                AssertRule(staff, "User OU", "where SMS_R_User.UserOUName =\"example.com/Staff \"");
+                AssertRule(Child(site, (string)staff.Attribute("CollectionID"), "Sales"), "User OU", "where SMS_R_User.UserOUName =\"example.com/Staff/Sales \"");
+            }
+        }
+
+        [Fact]
+        public void AMissingRootCollectionStopsTheCollections()
+        {
+            using (Ui ui = new Ui())
+            {
+                Ui.ConfigureSample("EXA99999");
+                XElement site = Create(ui, "BtnCleanup", "Site");
+
+                Assert.Equal(new[] { "Error: Parent collection EXA99999 does not exist", "Your collections have been made!" }, ui.Messages);
+                Assert.Empty(site.Elements("SMS_CollectToSubCollect"));
             }
         }
     }
