@@ -49,6 +49,7 @@ namespace OU_SCCM
             this.ADTreeView.TabIndex = 0;
             this.ADTreeView.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.ADTreeView_AfterSelect);
             this.ADTreeView.Click += new System.EventHandler(this.menuItem1_Click);
+            this.ADTreeView.AfterLabelEdit += new System.Windows.Forms.NodeLabelEditEventHandler(this.ADTreeView_AfterLabelEdit);
             // 
             // BtnCleanup
             // 

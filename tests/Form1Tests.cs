@@ -1,3 +1,4 @@
+using System;
 using System.Configuration;
 using System.Linq;
 using System.Windows.Forms;
@@ -146,6 +147,87 @@ namespace OU_SCCM.Tests
 
                 Assert.Equal(new[] { "Error: Parent collection EXA99999 does not exist", "Your collections have been made!" }, ui.Messages);
                 Assert.Empty(site.Elements("SMS_CollectToSubCollect"));
+            }
+        }
+
+        private static MouseEventArgs At(TreeNode node)
+        {
+            return new MouseEventArgs(MouseButtons.Left, 1, node.Bounds.X + 2, node.Bounds.Y + 2, 0);
+        }
+
+        [Fact]
+        public void CheckingANodeChecksItsBranchAndUncheckingClearsIt()
+        {
+            using (Ui ui = new Ui())
+            {
+                Ui.ConfigureSample();
+                using (Form1 form = Ui.Open())
+                {
+                    TreeView tree = Ui.Tree(form);
+                    tree.ExpandAll();
+                    TreeNode site = Ui.Node(form, "Site");
+                    foreach (bool check in new[] { true, false })
+                    {
+                        Ui.Raise(tree, "OnMouseDown", At(site));
+                        site.Checked = check;
+                        Ui.Raise(tree, "OnMouseUp", At(site));
+                        Assert.All(site.Nodes.Cast<TreeNode>(), n => Assert.Equal(check, n.Checked));
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void ARenamedNodeRefusesBadAndBlankLabels()
+        {
+            using (Ui ui = new Ui())
+            {
+                Ui.ConfigureSample();
+                using (Form1 form = Ui.Open())
+                {
+                    TreeView tree = Ui.Tree(form);
+                    tree.ExpandAll();
+                    TreeNode desk = Ui.Node(form, "Site/Desk");
+                    Ui.Raise(tree, "OnMouseDown", At(desk));
+                    Ui.Raise(tree, "OnClick", EventArgs.Empty);
+                    foreach (string label in new[] { "Desk@HQ", "", "Desktops" })
+                    {
+                        Assert.True(desk.IsEditing);
+                        tree.Controls.OfType<TextBox>().Single().Text = label;
+                        desk.EndEdit(false);
+                    }
+                    Assert.Equal("Desktops", desk.Text);
+                    Assert.False(tree.LabelEdit);
+                }
+                Assert.Collection(ui.Messages,
+                    m => Assert.Contains("The invalid characters are", m),
+                    m => Assert.Contains("The label cannot be blank", m));
+            }
+        }
+
+        [Fact]
+        public void AboutClosesWithItsCloseButton()
+        {
+            using (Ui ui = new Ui())
+            using (Form1 form = Ui.Open())
+            {
+                int ticks = 0;
+                Form shown = null;
+                ui.OnDialog = dialog =>
+                {
+                    shown = dialog;
+                    if (++ticks == 1)
+                    {
+                        ((Button)dialog.Controls["button1"]).PerformClick();
+                    }
+                    else
+                    {
+                        dialog.Close();
+                    }
+                };
+                Ui.Menu(form, "aboutToolStripMenuItem");
+                Assert.IsType<Aboutfrm>(shown);
+                Assert.Equal(1, ticks);
             }
         }
     }
