@@ -30,6 +30,7 @@ namespace OU_SCCM
 
             ADTreeView.MouseDown += new MouseEventHandler(ADTreeView_MouseDown);
             ADTreeView.MouseUp += new MouseEventHandler(ADTreeView_MouseUp);
+            ADTreeView.AfterCheck += new TreeViewEventHandler(ADTreeView_AfterCheck);
            
         }
 
@@ -276,6 +277,24 @@ namespace OU_SCCM
                 
           }
             catch { }
+        }
+
+        void ADTreeView_AfterCheck(Object sender, TreeViewEventArgs e)
+        {
+            if (e.Action != TreeViewAction.ByMouse)
+            {
+                return;
+            }
+            ADTreeView.BeginUpdate();
+            if (e.Node.Checked)
+            {
+                checknodes(e.Node);
+            }
+            else
+            {
+                unchecknodes(e.Node);
+            }
+            ADTreeView.EndUpdate();
         }
 
           private void Whoischecked(TreeNode mySelectedNode)

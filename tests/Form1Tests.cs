@@ -166,11 +166,12 @@ namespace OU_SCCM.Tests
                     TreeView tree = Ui.Tree(form);
                     tree.ExpandAll();
                     TreeNode site = Ui.Node(form, "Site");
+                    MouseEventArgs box = new MouseEventArgs(MouseButtons.Left, 1, site.Bounds.X - 10, site.Bounds.Y + site.Bounds.Height / 2, 0);
                     foreach (bool check in new[] { true, false })
                     {
-                        Ui.Raise(tree, "OnMouseDown", At(site));
-                        site.Checked = check;
-                        Ui.Raise(tree, "OnMouseUp", At(site));
+                        Ui.Raise(tree, "OnMouseDown", box);
+                        Ui.Raise(tree, "OnMouseUp", box);
+                        Assert.Equal(check, site.Checked);
                         Assert.All(site.Nodes.Cast<TreeNode>(), n => Assert.Equal(check, n.Checked));
                     }
                 }
