@@ -150,9 +150,10 @@ namespace OU_SCCM.Tests
             }
         }
 
-        private static MouseEventArgs At(TreeNode node)
+        /// <summary>A left click <paramref name="dx"/> pixels right of the node's label start; a negative one is in its check box.</summary>
+        private static MouseEventArgs At(TreeNode node, int dx = 2)
         {
-            return new MouseEventArgs(MouseButtons.Left, 1, node.Bounds.X + 2, node.Bounds.Y + 2, 0);
+            return new MouseEventArgs(MouseButtons.Left, 1, node.Bounds.X + dx, node.Bounds.Y + 2, 0);
         }
 
         [Fact]
@@ -166,7 +167,7 @@ namespace OU_SCCM.Tests
                     TreeView tree = Ui.Tree(form);
                     tree.ExpandAll();
                     TreeNode site = Ui.Node(form, "Site");
-                    MouseEventArgs box = new MouseEventArgs(MouseButtons.Left, 1, site.Bounds.X - 10, site.Bounds.Y + site.Bounds.Height / 2, 0);
+                    MouseEventArgs box = At(site, -10);
                     foreach (bool check in new[] { true, false })
                     {
                         Ui.Raise(tree, "OnMouseDown", box);
