@@ -115,6 +115,7 @@ namespace OU_SCCM
             ADTreeView.BeginUpdate();
             ADTreeView.Nodes.Clear();
             ADTreeView.EndUpdate();
+            root = null;
 
             ConfigurationManager.RefreshSection("appSettings");
            
@@ -149,7 +150,7 @@ namespace OU_SCCM
                 if (SCCMconnection != null)
                 {
                     ArrayList ADSources = ADSystemGroupDiscoverySettings(SCCMconnection, ConfigurationManager.AppSettings.Get("PrimarySitecode"), ConfigurationManager.AppSettings.Get("PrimaryServer"));
-                    if (ADSources != null)
+                    if (ADSources != null && ADSources.Count > 0)
                     {
                         {
                             LoadADTRee(ADSources);
@@ -434,17 +435,21 @@ namespace OU_SCCM
 
         private void BtnCleanup_Click(object sender, EventArgs e)
         {
-            
+            if (root == null)
+            {
+                return;
+            }
                UserCol = true;
                 ADTreeView.Enabled = false;
 
+                int checkedBefore = TreeNodecount;
                 Whoischecked(root);
                 do
                 {
                     Whoischecked(root);      
                 }
 
-                while (root.Checked == false);
+                while (root.Checked == false && TreeNodecount > checkedBefore);
 
                 {
 
@@ -662,13 +667,18 @@ namespace OU_SCCM
 
         private void button1_Click(object sender, EventArgs e)
         {
+            if (root == null)
+            {
+                return;
+            }
             UserCol = false;
             ADTreeView.Enabled = false;
+            int checkedBefore = TreeNodecount;
             Whoischecked(root);
             do
             {
                 Whoischecked(root);
-            } while (root.Checked == false);
+            } while (root.Checked == false && TreeNodecount > checkedBefore);
 
             {
                 

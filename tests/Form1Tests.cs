@@ -49,26 +49,38 @@ namespace OU_SCCM.Tests
             }
         }
 
+        /// <summary>After each error the tree is empty and both create buttons make nothing.</summary>
         [Fact]
         public void ConnectErrorsLeaveTheTreeEmpty()
         {
             using (Ui ui = new Ui())
             {
-                foreach (string[] settings in new[] {
-                    new[] { "SCCM01", "EXA", @"EXAMPLE\sccmadmin", "wrong" },
-                    new[] { "NOSUCHSERVER", "EXA", @"EXAMPLE\sccmadmin", "Secret1" },
-                    new[] { "SCCM01", "XYZ", @"EXAMPLE\sccmadmin", "Secret1" } })
+                Ui.ConfigureSample();
+                using (Form1 form = Ui.Open())
                 {
-                    Ui.Configure(settings[0], settings[1], settings[2], settings[3], "COLLROOT");
-                    using (Form1 form = Ui.Open())
+                    Ui.Node(form, "Site").Checked = true;
+                    // The discovery settings now name no LDAP container; only the last, right settings get that far.
+                    XDocument site = XDocument.Load(ui.SiteFile);
+                    site.Descendants("Values").Where(v => v.Value.StartsWith("LDAP")).Remove();
+                    site.Save(ui.SiteFile);
+                    foreach (string[] settings in new[] {
+                        new[] { "SCCM01", "EXA", @"EXAMPLE\sccmadmin", "wrong" },
+                        new[] { "NOSUCHSERVER", "EXA", @"EXAMPLE\sccmadmin", "Secret1" },
+                        new[] { "SCCM01", "XYZ", @"EXAMPLE\sccmadmin", "Secret1" },
+                        new[] { "SCCM01", "EXA", @"EXAMPLE\sccmadmin", "Secret1" } })
                     {
+                        ui.OnDialog = dialog => Ui.Fill(dialog, settings[0], settings[1], settings[2], settings[3], "COLLROOT");
+                        Ui.Menu(form, "configureToolStripMenuItem");
                         Assert.Empty(Ui.Tree(form).Nodes);
+                        Ui.Press(form, "BtnCleanup");
+                        Ui.Press(form, "button1");
                     }
                 }
                 Assert.Collection(ui.Messages,
                     m => Assert.StartsWith("Failed to authenticate", m),
                     m => Assert.StartsWith("Failed to Connect", m),
                     m => Assert.EndsWith("Please check your Site Code", m));
+                Assert.Single(XDocument.Load(ui.SiteFile).Root.Elements("SMS_Collection"));
             }
         }
 
@@ -119,6 +131,9 @@ namespace OU_SCCM.Tests
                 AssertRule(ou, "Dept OU", "where SystemOUName= \"example.com/Site \"");
                 AssertRule(Child(site, (string)ou.Attribute("CollectionID"), "Desk"), "Dept OU", "where SystemOUName= \"example.com/Site/Desk \"");
                 Assert.Equal(4, site.Elements("SMS_Collection").Count());
+
+                Create(ui, "BtnCleanup");
+                Assert.Equal(2, ui.Messages.Count);
             }
         }
 
