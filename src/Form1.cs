@@ -465,7 +465,7 @@ namespace OU_SCCM
                         CollectionParent = CollectionCreate(CollectionParent, "Dept Listing", "");
                         
                         WhoischeckedCreate(root, CollectionParent);
-                       
+                        MessageBox.Show("Your collections have been made!");
                     }
                    
                   catch (SmsException sccmErr)
@@ -476,7 +476,6 @@ namespace OU_SCCM
                   {
                       MessageBox.Show("Error: " + unauthorizedErr.Message,"SCCM Connection error");
                   }
-                  MessageBox.Show("Your collections have been made!");
                   progressBar1.Visible = false;
                 
             }
@@ -558,12 +557,12 @@ namespace OU_SCCM
                 catch (SmsException sccmErr)
                 {
                     MessageBox.Show("Error: " + sccmErr.Message,"SCCM Connection error");
-                    return null;
+                    return newCollection["CollectionID"].StringValue;
                 }
                 catch (UnauthorizedAccessException unauthorizedErr)
                 {
                     MessageBox.Show("Error: " + unauthorizedErr.Message,"SCCM Connection error");
-                    return null;
+                    return newCollection["CollectionID"].StringValue;
                 }
         
             
@@ -693,7 +692,7 @@ namespace OU_SCCM
                     CollectionParent = UserCollectionCreate(CollectionParent, "User Listing", "");
 
                     WhoischeckedCreate(root, CollectionParent);
-
+                    MessageBox.Show("Your collections have been made!");
                 }
                 catch (SmsException sccmErr)
                 {
@@ -703,7 +702,6 @@ namespace OU_SCCM
                 {
                     MessageBox.Show("Error: " + unauthorizedErr.Message,"SCCM Collection Creation Error");
                 }
-                MessageBox.Show("Your collections have been made!");
                 progressBar1.Visible = false;
             }
         }

@@ -160,7 +160,7 @@ namespace OU_SCCM.Tests
                 Ui.ConfigureSample("EXA99999");
                 XElement site = Create(ui, "BtnCleanup", "Site");
 
-                Assert.Equal(new[] { "Error: Parent collection EXA99999 does not exist", "Your collections have been made!" }, ui.Messages);
+                Assert.Equal(new[] { "Error: Parent collection EXA99999 does not exist" }, ui.Messages);
                 Assert.Empty(site.Elements("SMS_CollectToSubCollect"));
             }
         }
