@@ -132,6 +132,7 @@ namespace OU_SCCM.Tests
                 AssertRule(Child(site, (string)ou.Attribute("CollectionID"), "Desk"), "Dept OU", "where SystemOUName= \"example.com/Site/Desk \"");
                 Assert.Equal(4, site.Elements("SMS_Collection").Count());
 
+                // With nothing checked the press still ends, with its message.
                 Create(ui, "BtnCleanup");
                 Assert.Equal(2, ui.Messages.Count);
             }
