@@ -29,13 +29,13 @@ namespace OU_SCCM
         private void InitializeComponent()
         {
             this.ADTreeView = new System.Windows.Forms.TreeView();
-            this.BtnCleanup = new System.Windows.Forms.Button();
+            this.BtnComputerCollections = new System.Windows.Forms.Button();
             this.progressBar1 = new System.Windows.Forms.ProgressBar();
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
             this.optionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.configureToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.aboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.button1 = new System.Windows.Forms.Button();
+            this.BtnUserCollections = new System.Windows.Forms.Button();
             this.menuStrip1.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -48,18 +48,18 @@ namespace OU_SCCM
             this.ADTreeView.Size = new System.Drawing.Size(398, 532);
             this.ADTreeView.TabIndex = 0;
             this.ADTreeView.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.ADTreeView_AfterSelect);
-            this.ADTreeView.Click += new System.EventHandler(this.menuItem1_Click);
+            this.ADTreeView.Click += new System.EventHandler(this.ADTreeView_Click);
             this.ADTreeView.AfterLabelEdit += new System.Windows.Forms.NodeLabelEditEventHandler(this.ADTreeView_AfterLabelEdit);
             // 
-            // BtnCleanup
+            // BtnComputerCollections
             // 
-            this.BtnCleanup.Location = new System.Drawing.Point(428, 28);
-            this.BtnCleanup.Name = "BtnCleanup";
-            this.BtnCleanup.Size = new System.Drawing.Size(105, 38);
-            this.BtnCleanup.TabIndex = 2;
-            this.BtnCleanup.Text = "Create Computer Collections";
-            this.BtnCleanup.UseVisualStyleBackColor = true;
-            this.BtnCleanup.Click += new System.EventHandler(this.BtnCleanup_Click);
+            this.BtnComputerCollections.Location = new System.Drawing.Point(428, 28);
+            this.BtnComputerCollections.Name = "BtnComputerCollections";
+            this.BtnComputerCollections.Size = new System.Drawing.Size(105, 38);
+            this.BtnComputerCollections.TabIndex = 2;
+            this.BtnComputerCollections.Text = "Create Computer Collections";
+            this.BtnComputerCollections.UseVisualStyleBackColor = true;
+            this.BtnComputerCollections.Click += new System.EventHandler(this.BtnComputerCollections_Click);
             // 
             // progressBar1
             // 
@@ -103,24 +103,24 @@ namespace OU_SCCM
             this.aboutToolStripMenuItem.Text = "About";
             this.aboutToolStripMenuItem.Click += new System.EventHandler(this.aboutToolStripMenuItem_Click);
             // 
-            // button1
+            // BtnUserCollections
             // 
-            this.button1.Location = new System.Drawing.Point(428, 93);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(105, 38);
-            this.button1.TabIndex = 6;
-            this.button1.Text = "Create User Collections";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.BtnUserCollections.Location = new System.Drawing.Point(428, 93);
+            this.BtnUserCollections.Name = "BtnUserCollections";
+            this.BtnUserCollections.Size = new System.Drawing.Size(105, 38);
+            this.BtnUserCollections.TabIndex = 6;
+            this.BtnUserCollections.Text = "Create User Collections";
+            this.BtnUserCollections.UseVisualStyleBackColor = true;
+            this.BtnUserCollections.Click += new System.EventHandler(this.BtnUserCollections_Click);
             // 
             // Form1
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(582, 556);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.BtnUserCollections);
             this.Controls.Add(this.progressBar1);
-            this.Controls.Add(this.BtnCleanup);
+            this.Controls.Add(this.BtnComputerCollections);
             this.Controls.Add(this.ADTreeView);
             this.Controls.Add(this.menuStrip1);
             this.MainMenuStrip = this.menuStrip1;
@@ -139,13 +139,13 @@ namespace OU_SCCM
         #endregion
 
         private System.Windows.Forms.TreeView ADTreeView;
-        private System.Windows.Forms.Button BtnCleanup;
+        private System.Windows.Forms.Button BtnComputerCollections;
         private System.Windows.Forms.ProgressBar progressBar1;
         private System.Windows.Forms.MenuStrip menuStrip1;
         private System.Windows.Forms.ToolStripMenuItem optionsToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem configureToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem aboutToolStripMenuItem;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button BtnUserCollections;
 
     }
 }

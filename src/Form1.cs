@@ -104,7 +104,7 @@ namespace OU_SCCM
         private TreeNode root;
         bool MDown;
         bool Mup;
-        bool UserCol;
+        bool ComputerCol;
         private WqlConnectionManager SCCMconnection;
         private int TreeNodecount;
         private TreeNode mySelectedNode;
@@ -339,12 +339,12 @@ namespace OU_SCCM
                                 ADNamestrnd = ADNamestrnd + words.GetValue( i - 1 ).ToString() + "/";
                             }
                             ADNamestrnd = DCoutput.Substring(1) + "/" + ADNamestrnd.Substring(0, ADNamestrnd.Length - 1); 
-                        if (UserCol == true)
+                        if (ComputerCol == true)
                             {
                                 CollectionParent = CollectionCreate(RootCollecID, n.Text, ADNamestrnd);
                             }
 
-                        else if (UserCol == false)
+                        else if (ComputerCol == false)
                             {
                                 CollectionParent = UserCollectionCreate(RootCollecID, n.Text, ADNamestrnd);
                             }
@@ -384,7 +384,7 @@ namespace OU_SCCM
 
         
 
-        void menuItem1_Click(Object sender, EventArgs e)
+        void ADTreeView_Click(Object sender, EventArgs e)
         {
             if (mySelectedNode != null && mySelectedNode.Parent != null)
             {
@@ -433,13 +433,13 @@ namespace OU_SCCM
         {
         }
 
-        private void BtnCleanup_Click(object sender, EventArgs e)
+        private void BtnComputerCollections_Click(object sender, EventArgs e)
         {
             if (root == null)
             {
                 return;
             }
-               UserCol = true;
+               ComputerCol = true;
                 ADTreeView.Enabled = false;
 
                 int checkedBefore = TreeNodecount;
@@ -664,13 +664,13 @@ namespace OU_SCCM
             about.ShowDialog();
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void BtnUserCollections_Click(object sender, EventArgs e)
         {
             if (root == null)
             {
                 return;
             }
-            UserCol = false;
+            ComputerCol = false;
             ADTreeView.Enabled = false;
             int checkedBefore = TreeNodecount;
             Whoischecked(root);

@@ -72,8 +72,8 @@ namespace OU_SCCM.Tests
                         ui.OnDialog = dialog => Ui.Fill(dialog, settings[0], settings[1], settings[2], settings[3], "COLLROOT");
                         Ui.Menu(form, "configureToolStripMenuItem");
                         Assert.Empty(Ui.Tree(form).Nodes);
-                        Ui.Press(form, "BtnCleanup");
-                        Ui.Press(form, "button1");
+                        Ui.Press(form, "BtnComputerCollections");
+                        Ui.Press(form, "BtnUserCollections");
                     }
                 }
                 Assert.Collection(ui.Messages,
@@ -122,7 +122,7 @@ namespace OU_SCCM.Tests
             using (Ui ui = new Ui())
             {
                 Ui.ConfigureSample();
-                XElement site = Create(ui, "BtnCleanup", "Site", "Site/Desk");
+                XElement site = Create(ui, "BtnComputerCollections", "Site", "Site/Desk");
 
                 Assert.Equal(new[] { "Your collections have been made!" }, ui.Messages);
                 XElement dept = Child(site, "COLLROOT", "Dept Listing");
@@ -133,7 +133,7 @@ namespace OU_SCCM.Tests
                 Assert.Equal(4, site.Elements("SMS_Collection").Count());
 
                 // With nothing checked the press still ends, with its message.
-                Create(ui, "BtnCleanup");
+                Create(ui, "BtnComputerCollections");
                 Assert.Equal(2, ui.Messages.Count);
             }
         }
@@ -144,7 +144,7 @@ namespace OU_SCCM.Tests
             using (Ui ui = new Ui())
             {
                 Ui.ConfigureSample();
-                XElement site = Create(ui, "button1", "Staff/Sales");
+                XElement site = Create(ui, "BtnUserCollections", "Staff/Sales");
 
                 XElement users = Child(site, "COLLROOT", "User Listing");
                 XElement staff = Child(site, (string)users.Attribute("CollectionID"), "Staff");
@@ -159,7 +159,7 @@ namespace OU_SCCM.Tests
             using (Ui ui = new Ui())
             {
                 Ui.ConfigureSample("EXA99999");
-                XElement site = Create(ui, "BtnCleanup", "Site");
+                XElement site = Create(ui, "BtnComputerCollections", "Site");
 
                 Assert.Equal(new[] { "Error: Parent collection EXA99999 does not exist" }, ui.Messages);
                 Assert.Empty(site.Elements("SMS_CollectToSubCollect"));
@@ -236,7 +236,7 @@ namespace OU_SCCM.Tests
                     shown = dialog;
                     if (++ticks == 1)
                     {
-                        ((Button)dialog.Controls["button1"]).PerformClick();
+                        ((Button)dialog.Controls["BtnClose"]).PerformClick();
                     }
                     else
                     {
