@@ -69,7 +69,7 @@ namespace OU_SCCM
         }
 
 
-        void LoadADTRee(ArrayList  ADDiscovery)
+        void LoadADTree(ArrayList  ADDiscovery)
         {
            
             DirectoryEntry entryPC = new DirectoryEntry(ADDiscovery[0].ToString());
@@ -153,7 +153,7 @@ namespace OU_SCCM
                     if (ADSources != null && ADSources.Count > 0)
                     {
                         {
-                            LoadADTRee(ADSources);
+                            LoadADTree(ADSources);
                         }
                     }
  
@@ -323,30 +323,30 @@ namespace OU_SCCM
                   if (n.Checked)
                   {
 
-                      string ADNamestrnd = n.Tag.ToString().Replace("OU=", "");
-                      ADNamestrnd = ADNamestrnd.Replace("CN=", "");
+                      string ADName = n.Tag.ToString().Replace("OU=", "");
+                      ADName = ADName.Replace("CN=", "");
                      
-                      int DCIndex = ADNamestrnd.IndexOf(",DC");
-                      string DCoutput = ADNamestrnd.Substring(DCIndex); 
-                      ADNamestrnd =ADNamestrnd.Substring(0,DCIndex);
-                      ADNamestrnd = ADNamestrnd.Replace(",","/");
+                      int DCIndex = ADName.IndexOf(",DC");
+                      string DCoutput = ADName.Substring(DCIndex); 
+                      ADName =ADName.Substring(0,DCIndex);
+                      ADName = ADName.Replace(",","/");
                       DCoutput = DCoutput.Replace(",DC=",".");
                       char[] delimiterChars = { '/' };
-                      String[] words = ADNamestrnd.Split(delimiterChars);
-                      ADNamestrnd = "";
+                      String[] words = ADName.Split(delimiterChars);
+                      ADName = "";
                       for (int i = words.Length; i > 0; i--)
                             {  
-                                ADNamestrnd = ADNamestrnd + words.GetValue( i - 1 ).ToString() + "/";
+                                ADName = ADName + words.GetValue( i - 1 ).ToString() + "/";
                             }
-                            ADNamestrnd = DCoutput.Substring(1) + "/" + ADNamestrnd.Substring(0, ADNamestrnd.Length - 1); 
+                            ADName = DCoutput.Substring(1) + "/" + ADName.Substring(0, ADName.Length - 1); 
                         if (ComputerCol == true)
                             {
-                                CollectionParent = CollectionCreate(RootCollecID, n.Text, ADNamestrnd);
+                                CollectionParent = CollectionCreate(RootCollecID, n.Text, ADName);
                             }
 
                         else if (ComputerCol == false)
                             {
-                                CollectionParent = UserCollectionCreate(RootCollecID, n.Text, ADNamestrnd);
+                                CollectionParent = UserCollectionCreate(RootCollecID, n.Text, ADName);
                             }
                        
                   }
