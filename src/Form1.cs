@@ -40,7 +40,7 @@ namespace OU_SCCM
             foreach (DirectoryEntry child in entryPC.Children)
             {
                
-                if (!child.Name.ToString().Contains("CN="))
+                if (!child.Name.Contains("CN="))
                 {
                     TreeNode childNode = new TreeNode(child.Name.Substring(3));
                     childNode.Tag = child.Path.Substring(child.Path.LastIndexOf('/') + 1);
@@ -62,9 +62,8 @@ namespace OU_SCCM
             TreeNode objNode = new TreeNode(entryPC.Name.Substring(3)); 
             objNode.Tag = entryPC.Path.Substring(entryPC.Path.LastIndexOf('/') + 1);
             root.Nodes.Add(objNode);
-            TreeNode rootNode = objNode; 
 
-            GetChildren(entryPC, rootNode);
+            GetChildren(entryPC, objNode);
            
         }
 
@@ -119,7 +118,7 @@ namespace OU_SCCM
 
             ConfigurationManager.RefreshSection("appSettings");
            
-            if(ConfigurationManager.AppSettings.Get("PWD").ToString().Length == 0)
+            if(ConfigurationManager.AppSettings.Get("PWD").Length == 0)
             {
                 return;
             }
@@ -216,7 +215,7 @@ namespace OU_SCCM
                         foreach (KeyValuePair<string, IResultObject> embeddedPropertyList in compInfo.EmbeddedPropertyLists)
                         {
                             
-                            if (embeddedPropertyList.Value.PropertyList["PropertyListName"] == "AD Containers")  
+                            if (embeddedPropertyList.Value.PropertyList["PropertyListName"] == propertyListName)  
                             {
 
                                 foreach (string container in compInfo.EmbeddedPropertyLists[propertyListName]["Values"].StringArrayValue)
@@ -331,12 +330,11 @@ namespace OU_SCCM
                       ADName =ADName.Substring(0,DCIndex);
                       ADName = ADName.Replace(",","/");
                       DCoutput = DCoutput.Replace(",DC=",".");
-                      char[] delimiterChars = { '/' };
-                      String[] words = ADName.Split(delimiterChars);
+                      String[] words = ADName.Split('/');
                       ADName = "";
                       for (int i = words.Length; i > 0; i--)
                             {  
-                                ADName = ADName + words.GetValue( i - 1 ).ToString() + "/";
+                                ADName = ADName + words[i - 1] + "/";
                             }
                             ADName = DCoutput.Substring(1) + "/" + ADName.Substring(0, ADName.Length - 1); 
                         if (ComputerCol == true)
@@ -514,7 +512,7 @@ namespace OU_SCCM
             {
                 var inParams1 = new Dictionary<string, object>();
                 inParams1.Add("WQLQuery",ADTree); 
-                var outParams1 = SCCMconnection.ExecuteMethod("SMS_CollectionRuleQuery", "ValidateQuery", inParams1);
+                SCCMconnection.ExecuteMethod("SMS_CollectionRuleQuery", "ValidateQuery", inParams1);
 
             
                    IResultObject collQueryRule = SCCMconnection.CreateInstance(@"SMS_CollectionRuleQuery");
@@ -523,7 +521,7 @@ namespace OU_SCCM
 
                     var inParams = new Dictionary<string, object>();
                     inParams.Add("collectionRule", collQueryRule);
-                    var outParams = newCollection.ExecuteMethod("AddMembershipRule", inParams);
+                    newCollection.ExecuteMethod("AddMembershipRule", inParams);
 
                                      
                      IResultObject refreshSchedule = SCCMconnection.CreateEmbeddedObjectInstance(@"SMS_ST_RecurInterval");
@@ -577,7 +575,6 @@ namespace OU_SCCM
             int minspan = 0;
             string starttime = "20080101000000.000000+***";
             bool gmt = false;
-            string CollectionID;
 
             progressBar1.PerformStep();
 
@@ -601,7 +598,7 @@ namespace OU_SCCM
             {
                 var inParams1 = new Dictionary<string, object>();
                 inParams1.Add("WQLQuery",ADUserTree); 
-                var outParams1 = SCCMconnection.ExecuteMethod("SMS_CollectionRuleQuery", "ValidateQuery", inParams1);
+                SCCMconnection.ExecuteMethod("SMS_CollectionRuleQuery", "ValidateQuery", inParams1);
 
             
                    IResultObject collQueryRule = SCCMconnection.CreateInstance(@"SMS_CollectionRuleQuery");
@@ -610,7 +607,7 @@ namespace OU_SCCM
 
                    var inParams = new Dictionary<string, object>();
                    inParams.Add("collectionRule", collQueryRule);
-                   var outParams = newCollection.ExecuteMethod("AddMembershipRule", inParams);
+                   newCollection.ExecuteMethod("AddMembershipRule", inParams);
 
                                      
                    IResultObject refreshSchedule = SCCMconnection.CreateEmbeddedObjectInstance(@"SMS_ST_RecurInterval");
@@ -639,8 +636,7 @@ namespace OU_SCCM
                 inParams.Add("IncludeSubCollections", false);
                 newCollection.ExecuteMethod("RequestRefresh", inParams);
 
-                CollectionID = newCollection["CollectionID"].StringValue;
-                return CollectionID;
+                return newCollection["CollectionID"].StringValue;
             }
         }
         
@@ -763,10 +759,9 @@ namespace OU_SCCM
                 cryptoStream.Write(input, 0, input.Length);
                 cryptoStream.FlushFinalBlock();
                 memoryStream.Position = 0L;
-                byte[] output = memoryStream.ToArray();
+                result = memoryStream.ToArray();
                 memoryStream.Close();
                 cryptoStream.Close();
-                result = output;
              
             }
             catch
